@@ -362,7 +362,8 @@ namespace EasyLearn
     			Util.log("DS.NF/9");
     		}
     		Util.log("DS.NF/10");
-    		String ret = "{\\rtf1\\ansi\\ansicpg1250\\lang1033\\b0 ";
+    		// \uc0: the \u escapes of extendedUnicodeToRtf carry no fallback character to skip.
+    		String ret = "{\\rtf1\\ansi\\ansicpg1250\\lang1033\\uc0\\b0 ";
     		Util.log("DS.NF/11");
     		if (lastTranslation == null) {
     			Util.log("DS.NF/12");

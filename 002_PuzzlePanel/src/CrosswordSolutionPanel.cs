@@ -62,7 +62,7 @@ namespace PuzzlePanel
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CrosswordSolutionPanel));
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
-            this.puzzlePanel1 = new PuzzlePanel.CrosswordPanel();
+            this.puzzlePanel1 = new CrosswordPanel();
             this.clueListView2 = new System.Windows.Forms.ListView();
             this.panel1 = new System.Windows.Forms.Panel();
             this.editTextBox = new System.Windows.Forms.TextBox();

@@ -10,6 +10,10 @@ namespace EasyLearn.Game
   /// </summary>
   class WoardSearchSolver4 : GameSolver
   {
+    /// <summary>
+    /// The last diagonal placement accepted, as row:col:length:offset:word, kept for tracing.
+    /// </summary>
+    string lasLog;
 
     #region Constructors
 
