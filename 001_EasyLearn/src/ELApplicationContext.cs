@@ -226,12 +226,17 @@ namespace EasyLearn
             settingsForm.DataSet = dataSet;
             if (settingsForm.ShowDialog(form) != DialogResult.OK)
                 return;
-            // Saved before a switch, while the data set and the lessons still are the old file's.
-            Util.SaveDataSettingsToXMLFile(dataSet, settings);
+            // After a file switch the dialog wrote nothing back for the old file, whose data
+            // settings were saved when they last changed.
             if (!settings.FileName.Equals(fileLoaded))
+            {
                 loadVocabulary();
+            }
             else
+            {
+                Util.SaveDataSettingsToXMLFile(dataSet, settings);
                 buildDrillRows(dataSet, settings);
+            }
             Util.SaveSettingsToXMLFile(settings);
             applySettings();
             showMode();

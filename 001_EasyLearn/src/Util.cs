@@ -298,7 +298,7 @@ namespace EasyLearn
         private static XmlElement addElement(XmlElement parent, string name, string text)
         {
             XmlElement element = parent.OwnerDocument.CreateElement(name);
-            if (text != null)
+            if (!String.IsNullOrEmpty(text))
                 element.InnerText = text;
             parent.AppendChild(element);
             return element;

@@ -66,10 +66,11 @@ namespace EasyLearn.Tests
             Assert.Equal(36, ELApplicationContext.getUsedTranslations().Count);
             Assert.Contains(dataSet.LastTranslation.get(0), field<RichTextBox>("textBox").Text);
 
+            Translation row = dataSet.Rows[0];
+            dataSet.RowsH = new Dictionary<string, Translation> { { row.Id, row } };
             dataSet.ColumnsOrder = new[] { 2, 0, 1 };
             dataSet.LastTranslation = null;
             string first = dataSet.nextFortune(false);
-            Translation row = dataSet.LastTranslation;
             Assert.Contains("\\b " + row.get(2) + "\\b0", first);
             string second = dataSet.nextFortune(false);
             Assert.Contains(row.get(2) + "\\par \\b " + row.get(0) + "\\b0", second);

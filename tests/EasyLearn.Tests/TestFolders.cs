@@ -9,7 +9,8 @@ namespace EasyLearn.Tests
 {
     /// <summary>
     /// Gives the tests their own settings folder (XDG_CONFIG_HOME), machine registry
-    /// (MONO_REGISTRY_PATH) and vocabulary folder, named by HKLM\Software\EasyLearnPC Directory.
+    /// (MONO_REGISTRY_PATH) and vocabulary folder, named by HKLM\Software\EasyLearnPC Directory,
+    /// and the per-user Run key.
     /// </summary>
     static class TestFolders
     {
@@ -22,6 +23,8 @@ namespace EasyLearn.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
             Registry.LocalMachine.CreateSubKey("Software\\EasyLearnPC").SetValue("Directory", Vocabulary);
+            // Windows' per-user Run key, which SettingsForm opens.
+            Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
         }
 
         /// <summary>
