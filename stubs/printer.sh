@@ -1,7 +1,6 @@
 #!/usr/bin/env bash
 # Printer stand-in: starts CUPS when it is not running and makes Debian's cups-pdf printer "PDF"
-# the default, so printed pages land as PDF files (root's go to /var/spool/cups-pdf/ANONYMOUS or
-# ~/PDF, as /etc/cups/cups-pdf.conf says).
+# the default, so printed pages land as PDF files in ~/PDF (as /etc/cups/cups-pdf.conf says).
 if ! lpstat -r 2>/dev/null | grep -q "is running"; then
     cupsd
     for i in $(seq 1 20); do lpstat -r 2>/dev/null | grep -q "is running" && break; sleep 0.5; done

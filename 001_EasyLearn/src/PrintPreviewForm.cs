@@ -11,10 +11,16 @@ namespace EasyLearn.PrintPreview
     {
         private PrintDocument document;
         private PrintPreviewControl previewControl;
+        /// <summary>
+        /// The document's own controller: under Mono the preview leaves its PreviewPrintController
+        /// on the document, which would print into the preview again.
+        /// </summary>
+        private PrintController printController;
 
         public PrintPreviewForm(PrintDocument document)
         {
             this.document = document;
+            printController = document.PrintController;
             Text = "Print preview";
             ClientSize = new System.Drawing.Size(700, 800);
             previewControl = new PrintPreviewControl();
@@ -33,11 +39,32 @@ namespace EasyLearn.PrintPreview
             PrintDialog dialog = new PrintDialog();
             dialog.Document = document;
             dialog.AllowSomePages = true;
-            if (dialog.ShowDialog() == DialogResult.OK)
+            if (dialog.ShowDialog() != DialogResult.OK)
+                return;
+            // The pages are printed as previewed: Mono's printer Graphics places text in other
+            // units than lines and images.
+            PreviewPrintController preview = new PreviewPrintController();
+            document.PrintController = preview;
+            document.Print();
+            PreviewPageInfo[] pages = preview.GetPreviewPageInfo();
+            PrintDocument pageImages = new PrintDocument();
+            pageImages.DocumentName = document.DocumentName;
+            pageImages.PrinterSettings = document.PrinterSettings;
+            pageImages.PrintController = printController;
+            int page = 0;
+            pageImages.PrintPage += delegate(object s, PrintPageEventArgs p)
             {
-                document.Print();
-                Close();
-            }
+                p.Graphics.DrawImage(pages[page].Image, p.PageBounds);
+                p.HasMorePages = ++page < pages.Length;
+            };
+            pageImages.Print();
+            Close();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            document.PrintController = printController;
+            base.OnFormClosed(e);
         }
     }
 }

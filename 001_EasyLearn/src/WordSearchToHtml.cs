@@ -189,8 +189,8 @@ document.write('</td></tr>');document.write('<tr><td class=""help"" colspan=""2"
 		/// whether or not they matched. startRow and startCol are reset last because setClueGuessed
 		/// still reads them. The step per cell is round(delta/len): from (0,0) to (2,5), len is 6,
 		/// rowAdd = round(2/6) = 0 and colAdd = round(5/6) = 1, so an off-line selection reads a
-		/// horizontal run. An end column left of the start is raised to the start column, so no
-		/// word is read right to left. Cells marked in gridGuessed keep that class on every
+		/// horizontal run, and a word is read right to left when its last letter lies left of its
+		/// first. Cells marked in gridGuessed keep that class on every
 		/// repaint. Each clue index is tracked on its own, so a repeated word must be found once
 		/// per entry. The string ends inside alert(', so the completion message goes next under the
 		/// same quoting rule. The message shows only when every clue is found and an element with
@@ -283,8 +283,6 @@ function getSelectedText(row, col) {
     }
     else {
         res = '';
-        if (col < startCol)
-           col = startCol;
         len = Math.max(Math.abs(startRow - row), Math.abs(startCol - col)) + 1;
         rowAdd = directionAdd(startRow, row, len);
         colAdd = directionAdd(startCol, col, len);
@@ -316,8 +314,6 @@ function setGridsColor(row1,col1,row2,col2,className) {
     }
 }
 function setClueGuessed(row,col) {
-    if (col < startCol)
-       col = startCol;
     wordsClueKnown[clueInd] = true;
     var len = Math.max(Math.abs(row - startRow), Math.abs(col - startCol)) + 1;
     var rowAdd = directionAdd(startRow, row, len);
@@ -340,7 +336,8 @@ function setClueGuessed(row,col) {
 		/// Closes the alert, submits the form named submit, and ends the page. clueInd is declared
 		/// here, after the functions that read it. Those functions run only on user events, and by
 		/// then clueInd holds -1. Passing -1 to clueMouseClick deselects: the old clue gets back
-		/// clueKnown or clueNotKnown, and the lookup of c-1 finds nothing.
+		/// clueKnown or clueNotKnown, and the lookup of c-1 finds nothing. The body holds that form
+		/// with the field solved, without which the completion message does not show.
 		/// </summary>
 		public static string ScriptFooter =
 @"');
@@ -371,7 +368,7 @@ function setClueColor(ind,className) {
 </script>
 </head>
 <body>
-
+<form name=""submit""><input type=""hidden"" id=""solved"" name=""solved"" value=""0""></form>
 </body>
 </html>";
 
@@ -420,8 +417,9 @@ document.write('</table>');
 document.write('</td></tr>');document.write('<tr><td class=""help"" colspan=""2"">');document.write('";
 
 		/// <summary>
-		/// Same game logic as GameLogicScript, and it likewise ends inside alert(' for the
-		/// completion message.
+		/// Same game logic as GameLogicScript, except that an end column left of the start is
+		/// raised to the start column, as no word of four directions runs right to left. It
+		/// likewise ends inside alert(' for the completion message.
 		/// </summary>
 		public static string GameLogicScriptCompact =
 @"');
@@ -597,7 +595,7 @@ function setClueColor(ind,className) {
 </script>
 </head>
 <body>
-
+<form name=""submit""><input type=""hidden"" id=""solved"" name=""solved"" value=""0""></form>
 </body>
 </html>";
 

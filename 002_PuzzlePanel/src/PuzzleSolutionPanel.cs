@@ -140,6 +140,16 @@ namespace PuzzlePanel
             }
         }
 
+        /// <summary>
+        /// Repaints the grid too: under Mono, Refresh reaches only the panel's direct children,
+        /// and the grid sits inside the split container.
+        /// </summary>
+        public override void Refresh()
+        {
+            base.Refresh();
+            puzzlePanel1.Refresh();
+        }
+
         public Item StepSelected()
         {
             if (clueListView.SelectedItems == null || clueListView.SelectedItems.Count == 0) return null;
