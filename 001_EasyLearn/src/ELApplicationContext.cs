@@ -70,6 +70,7 @@ namespace EasyLearn
             menu.Items.Add("Settings...", null, new EventHandler(settings_Click));
             menu.Items.Add("Word search (4 directions)...", null, new EventHandler(wordSearch4_Click));
             menu.Items.Add("Word search (8 directions)...", null, new EventHandler(wordSearch8_Click));
+            menu.Items.Add("Print cards...", null, new EventHandler(printCards_Click));
             menu.Items.Add("Exit", null, new EventHandler(exit_Click));
             form.ContextMenuStrip = menu;
             textBox.ContextMenuStrip = menu;
@@ -250,6 +251,19 @@ namespace EasyLearn
         private void wordSearch8_Click(object sender, EventArgs e)
         {
             new WordSearch8GenForm().Show();
+        }
+
+        /// <summary>
+        /// Flash cards of the selected lessons, 3 by 6 a page: the first column of the order on
+        /// the front, the others on the back.
+        /// </summary>
+        private void printCards_Click(object sender, EventArgs e)
+        {
+            int[] back = new int[dataSet.ColumnsOrder.Length - 1];
+            Array.Copy(dataSet.ColumnsOrder, 1, back, 0, back.Length);
+            PrintGridDocument document = new PrintGridDocument(getUsedTranslations(), 3, 6, new int[] { dataSet.ColumnsOrder[0] },
+                                                               back, settings.Font != null ? settings.Font : form.Font);
+            new PrintPreview.PrintPreviewForm(document).ShowDialog(form);
         }
 
         private void exit_Click(object sender, EventArgs e)

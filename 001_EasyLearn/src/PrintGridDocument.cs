@@ -45,6 +45,16 @@ namespace EasyLearn
 			translations = usedTranslations;
         }
 
+        /// <summary>
+        /// Every run starts from the first page again, so the document prints after its preview.
+        /// </summary>
+        protected override void OnBeginPrint(PrintEventArgs e)
+        {
+            base.OnBeginPrint(e);
+            initialized = false;
+            currPage = 0;
+        }
+
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
             base.OnPrintPage(e);

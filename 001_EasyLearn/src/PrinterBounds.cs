@@ -12,12 +12,10 @@ namespace EasyLearn
 
         public PrinterBounds(PrintPageEventArgs e)
         {
-            RectangleF area = e.PageSettings.PrintableArea;
-            float width = e.PageSettings.Landscape ? area.Height : area.Width;
-            float height = e.PageSettings.Landscape ? area.Width : area.Height;
-            // The page's Graphics starts at the hard margin, so the printable area begins where
-            // the hard margin leaves off.
-            bounds = Rectangle.Round(new RectangleF(area.X - e.PageSettings.HardMarginX, area.Y - e.PageSettings.HardMarginY, width, height));
+            // The page's Graphics starts at the hard margin, which the printer keeps on every side.
+            // (PrintableArea would say the same, but Mono leaves it empty.)
+            bounds = new Rectangle(0, 0, (int)(e.PageBounds.Width - 2 * e.PageSettings.HardMarginX),
+                                   (int)(e.PageBounds.Height - 2 * e.PageSettings.HardMarginY));
         }
 
         public Rectangle Bounds
