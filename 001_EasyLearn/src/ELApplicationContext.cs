@@ -70,6 +70,7 @@ namespace EasyLearn
             menu.Items.Add("Settings...", null, new EventHandler(settings_Click));
             menu.Items.Add("Word search (4 directions)...", null, new EventHandler(wordSearch4_Click));
             menu.Items.Add("Word search (8 directions)...", null, new EventHandler(wordSearch8_Click));
+            menu.Items.Add("Crossword...", null, new EventHandler(crossword_Click));
             menu.Items.Add("Print cards...", null, new EventHandler(printCards_Click));
             menu.Items.Add("Exit", null, new EventHandler(exit_Click));
             form.ContextMenuStrip = menu;
@@ -251,6 +252,11 @@ namespace EasyLearn
         private void wordSearch8_Click(object sender, EventArgs e)
         {
             new WordSearch8GenForm().Show();
+        }
+
+        private void crossword_Click(object sender, EventArgs e)
+        {
+            new XWordGenForm().Show();
         }
 
         /// <summary>

@@ -71,6 +71,8 @@ namespace PuzzlePanel
             base.OnPaint(pe);
             // The background goes first; every later layer draws over it.
             pe.Graphics.FillRectangle(new SolidBrush(Color.White), ClientRectangle);
+            // drawGrid starts at the clip's corner, so a partial repaint must not move the grid.
+            pe.Graphics.SetClip(ClientRectangle);
             drawGrid(pe.Graphics);
         }
 

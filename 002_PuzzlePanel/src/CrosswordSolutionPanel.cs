@@ -271,6 +271,15 @@ namespace PuzzlePanel
             set { puzzlePanel1.GridSize = value; }
         }
 
+        /// <summary>
+        /// Repaints the grid too: under Mono, Refresh reaches only the panel's direct children,
+        /// and the grid sits inside the split container.
+        /// </summary>
+        public override void Refresh() {
+            base.Refresh();
+            puzzlePanel1.Refresh();
+        }
+
         public Item StepSelected() {
             if (clueListView1.SelectedItems != null && clueListView1.SelectedItems.Count != 0)
 	      return (Item) clueListView1.SelectedItems[0];
