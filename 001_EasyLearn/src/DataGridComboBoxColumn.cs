@@ -31,6 +31,23 @@ namespace EasyLearn {
 
         private void createCombo() {
             _cboColumn = new ComboBox();
+            _cboColumn.SelectionChangeCommitted += new EventHandler(_cboColumn_SelectionChangeCommitted);
+            _cboColumn.Leave += new EventHandler(_cboColumn_Leave);
+        }
+
+        /// <summary>
+        /// The item chosen from the list becomes the value of the cell being edited.
+        /// </summary>
+        private void _cboColumn_SelectionChangeCommitted(object o, EventArgs e) {
+            SetColumnValueAtRow(_cmSource, _iRowNum, _cboColumn.SelectedItem);
+            Invalidate();
+        }
+
+        /// <summary>
+        /// The list goes away when the edit moves on.
+        /// </summary>
+        private void _cboColumn_Leave(object o, EventArgs e) {
+            _cboColumn.Visible = false;
         }
 
         /// <summary>

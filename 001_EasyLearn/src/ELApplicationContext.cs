@@ -72,6 +72,7 @@ namespace EasyLearn
             menu.Items.Add("Word search (8 directions)...", null, new EventHandler(wordSearch8_Click));
             menu.Items.Add("Crossword...", null, new EventHandler(crossword_Click));
             menu.Items.Add("Print cards...", null, new EventHandler(printCards_Click));
+            menu.Items.Add("Edit vocabulary...", null, new EventHandler(editVocabulary_Click));
             menu.Items.Add("Exit", null, new EventHandler(exit_Click));
             form.ContextMenuStrip = menu;
             textBox.ContextMenuStrip = menu;
@@ -270,6 +271,17 @@ namespace EasyLearn
             PrintGridDocument document = new PrintGridDocument(getUsedTranslations(), 3, 6, new int[] { dataSet.ColumnsOrder[0] },
                                                                back, settings.Font != null ? settings.Font : form.Font);
             new PrintPreview.PrintPreviewForm(document).ShowDialog(form);
+        }
+
+        /// <summary>
+        /// After Save the file is read again and the drill goes on with its rows.
+        /// </summary>
+        private void editVocabulary_Click(object sender, EventArgs e)
+        {
+            if (new VocabularyEditForm(dataSet, settings).ShowDialog(form) != DialogResult.OK)
+                return;
+            loadVocabulary();
+            showMode();
         }
 
         private void exit_Click(object sender, EventArgs e)

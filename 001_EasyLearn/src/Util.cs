@@ -122,6 +122,26 @@ namespace EasyLearn
             log("U.LR/2");
         }
 
+        /// <summary>
+        /// Writes the data set to the vocabulary file Settings.FileName in the format loadRows
+        /// reads.
+        /// </summary>
+        public static void saveRows(DataSet dataSet, Settings settings)
+        {
+            log("U.SR/1");
+            StringBuilder text = new StringBuilder();
+            text.Append(dataSet.Name).Append('\n');
+            text.Append(dataSet.Description).Append('\n');
+            text.Append(String.Join("\t", dataSet.ColumnNames)).Append('\n');
+            foreach (Translation translation in dataSet.Rows)
+            {
+                text.Append(translation.Id).Append('\t').Append(translation.Lesson).Append('\t');
+                text.Append(String.Join("\t", translation.Data)).Append('\n');
+            }
+            File.WriteAllText(Path.Combine(vocabularyFolder(), settings.FileName), text.ToString(), new UTF8Encoding(false));
+            log("U.SR/2");
+        }
+
         private static string dataSettingsFileName(DataSet dataSet)
         {
             return Path.Combine(dataFolder(), dataSet.FileLoaded + ".xml");
