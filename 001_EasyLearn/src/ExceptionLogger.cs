@@ -65,7 +65,11 @@ namespace EasyLearn
                 MailMessage message = new MailMessage(smtp.From, ConfigurationManager.AppSettings["ExceptionReportTo"]);
                 message.Subject = "EasyLearn error report: " + exception.GetType().Name;
                 message.Body = text;
-                new SmtpClient().Send(message);
+                SmtpClient client = new SmtpClient();
+                // Mono's SmtpClient takes only the network settings from the configuration.
+                client.DeliveryMethod = smtp.DeliveryMethod;
+                client.PickupDirectoryLocation = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                client.Send(message);
                 Util.log("EL.R/sent");
             }
             catch (Exception sendException)
