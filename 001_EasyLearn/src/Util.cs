@@ -179,9 +179,9 @@ namespace EasyLearn
             XmlElement root = doc.DocumentElement;
             dataSet.ColumnsOrder = readInts(root, "ColumnsOrder");
             dataSet.ColumnsSpeak = readInts(root, "ColumnsSpeak");
-            dataSet.ColumnTyped1 = readInt(root, "ColumnTyped1", dataSet.ColumnTyped1);
-            dataSet.ColumnTyped2 = readInt(root, "ColumnTyped2", dataSet.ColumnTyped2);
-            dataSet.PromptTyped = readInt(root, "PromptTyped", dataSet.PromptTyped);
+            dataSet.ColumnTyped1 = readInt(root, "ColumnTyped1");
+            dataSet.ColumnTyped2 = readInt(root, "ColumnTyped2");
+            dataSet.PromptTyped = readInt(root, "PromptTyped");
             settings.Lessons.Clear();
             foreach (XmlElement lesson in root["Lessons"].ChildNodes)
             {
@@ -229,11 +229,11 @@ namespace EasyLearn
             XmlDocument doc = new XmlDocument();
             doc.Load(fileName);
             XmlElement root = doc.DocumentElement;
-            settings.Mode = readInt(root, "Mode", settings.Mode);
-            settings.News = readInt(root, "News", settings.News);
-            settings.LastNews = readInt(root, "LastNews", settings.LastNews);
+            settings.Mode = readInt(root, "Mode");
+            settings.News = readInt(root, "News");
+            settings.LastNews = readInt(root, "LastNews");
             settings.LastNewsTime = long.Parse(root["LastNewsTime"].InnerText, CultureInfo.InvariantCulture);
-            settings.Opacity = readInt(root, "Opacity", settings.Opacity);
+            settings.Opacity = readInt(root, "Opacity");
             settings.Speak = bool.Parse(root["Speak"].InnerText);
             settings.Font = readFont(root, "Font");
             settings.BackgroundColor = ColorTranslator.FromHtml(root["BackgroundColor"].InnerText);
@@ -243,8 +243,8 @@ namespace EasyLearn
             settings.ForegroundColorScr = ColorTranslator.FromHtml(root["ForegroundColorScr"].InnerText);
             settings.Culture = root["Culture"].InnerText;
             settings.FileName = root["FileName"].InnerText;
-            settings.WaitDays = readInt(root, "WaitDays", settings.WaitDays);
-            settings.PeriodSeconds = readInt(root, "PeriodSeconds", settings.PeriodSeconds);
+            settings.WaitDays = readInt(root, "WaitDays");
+            settings.PeriodSeconds = readInt(root, "PeriodSeconds");
             log("U.LS/2");
             return settings;
         }
@@ -324,10 +324,9 @@ namespace EasyLearn
             return element;
         }
 
-        private static int readInt(XmlElement parent, string name, int defaultValue)
+        private static int readInt(XmlElement parent, string name)
         {
-            XmlElement element = parent[name];
-            return element == null ? defaultValue : int.Parse(element.InnerText, CultureInfo.InvariantCulture);
+            return int.Parse(parent[name].InnerText, CultureInfo.InvariantCulture);
         }
 
         private static string writeInts(int[] values)
