@@ -92,6 +92,9 @@ namespace EasyLearn {
                 _cboColumn.KeyPress += new KeyPressEventHandler(_cboColumn_KeyPress);
             }
             Util.log("DGBC.DGBC/6");
+            _cboColumn.DataSource = objSource;
+            _cboColumn.DisplayMember = strMember;
+            _cboColumn.ValueMember = strValue;
             _cboColumn.Visible = false;
         }
 
@@ -173,6 +176,7 @@ namespace EasyLearn {
         public Color backgroundColour {
             set {
                 // Transparent clears the custom brush, so the grid's own colours are used again.
+                if (_backBrush != null) _backBrush.Dispose();
                 if (value == Color.Transparent) {
                     _backBrush = null;
                 } else {
@@ -186,6 +190,7 @@ namespace EasyLearn {
         /// </summary>
         public Color foregroundColour {
             set {
+                if (_foreBrush != null) _foreBrush.Dispose();
                 if (value == Color.Transparent) {
                     _foreBrush = null;
                 } else {

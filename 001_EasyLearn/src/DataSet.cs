@@ -278,6 +278,7 @@ namespace EasyLearn
     					if (c > 127) {
     						sb.Append("\\ud{\\u" + (int)c + "}");
     					} else {
+    						if (c == '\\' || c == '{' || c == '}') sb.Append('\\');
     						sb.Append(c);
     					}
     					Util.log("DS.EUTR/9");
@@ -287,16 +288,18 @@ namespace EasyLearn
     					Util.log("DS.EUTR/11");
     					isIn = false;
     					Util.log("DS.EUTR/12");
-    				} else if (underlineChar == '\0') {
+    				} else if (underlineChar == '\0' && c.Equals('&')) {
     					Util.log("DS.EUTR/13");
     					underlineChar = c;
     				} else {
     					Util.log("DS.EUTR/14");
+    					// Only "!&" underlines the next character; '!' before any other is plain text.
     					sb.Append('!');
     					Util.log("DS.EUTR/15");
     					if (c > 127) {
     						sb.Append("\\ud{\\u" + (int)c + "}");
     					} else {
+    						if (c == '\\' || c == '{' || c == '}') sb.Append('\\');
     						sb.Append(c);
     					}
     					Util.log("DS.EUTR/16");
@@ -311,14 +314,15 @@ namespace EasyLearn
     				} else if (c > 127) {
     					sb.Append("\\ud{\\u" + (int)c + "}");
     				} else {
+    					if (c == '\\' || c == '{' || c == '}') sb.Append('\\');
     					sb.Append(c);
     				}
     			}
     		}
     		Util.log("DS.EUTR/19");
-    		// A '!' still open at the end of the text is written back as a literal '!'.
+    		// A '!' or "!&" still open at the end of the text is written back as it stands.
     		if (isIn) {
-    			sb.Append("!");
+    			sb.Append(underlineChar.Equals('&') ? "!&" : "!");
     		}
     		Util.log("DS.EUTR/20");
     		return sb.ToString();

@@ -977,6 +977,8 @@ namespace EasyLearn
             Util.log("SF/2C");
             if (appKey != null && appKey.GetValue("Directory") != null)
                 strDir = (String)appKey.GetValue("Directory");
+            if (appKey != null)
+                appKey.Close();
 
             Util.log("SF/3");
             DirectoryInfo di = new DirectoryInfo(strDir);
@@ -1052,9 +1054,7 @@ namespace EasyLearn
                     key.DeleteValue(EasyLearnPC);
                 }
                 Util.log("SF.BOK/5");
-                // The start-up path is built from the current directory, not from the executable
-                // path.
-                key.SetValue(EasyLearnPC, Environment.CurrentDirectory + "\\EasyLearn.exe");
+                key.SetValue(EasyLearnPC, Application.ExecutablePath);
             }
             else
             {
@@ -1065,6 +1065,7 @@ namespace EasyLearn
                     key.DeleteValue(EasyLearnPC);
                 }
             }
+            key.Close();
             Util.log("SF.BOK/8");
             this.settingsTemplate.Opacity = (int)this.opacityUpDown.Value;
             Util.log("SF.BOK/9");
@@ -1121,9 +1122,7 @@ namespace EasyLearn
                     Util.log("SF.BOK/18");
                     this.dataSetTemplate.ColumnsOrder[i] = 0;
                     Util.log("SF.BOK/19");
-                    // j is bounded by ColumnsOrder.Length, which equals the number of list
-                    // entries, so sample columns beyond that count are never matched.
-                    for (int j = 0; j < this.dataSetTemplate.ColumnsOrder.Length; j++)
+                    for (int j = 0; j < this.distinctDataSample.Length; j++)
                     {
                         Util.log("SF.BOK/20");
                         // Rebuilds each saved column index by matching the list text against the
@@ -1145,13 +1144,14 @@ namespace EasyLearn
             // the file the dialog was opened with.
             this.settingsTemplate.FileName = fileComboBox.Text;
             Util.log("SF.BOK/23B");
-            // The reset buttons clear only the working copy. An empty copy is carried to the
-            // template here by clearing its set. A non-empty copy leaves the template's set as it
-            // was.
-            if (this.dataSet.RowsKickedH.Count == 0)
+            // The reset buttons clear only the working copy. An empty copy of the same file is
+            // carried to the template here by clearing its set. A non-empty copy, or one of another
+            // file, leaves the template's set as it was.
+            bool sameFile = this.dataSet.FileLoaded == this.dataSetTemplate.FileLoaded;
+            if (sameFile && this.dataSet.RowsKickedH.Count == 0)
                 this.dataSetTemplate.RowsKickedH.Clear();
             Util.log("SF.BOK/23C");
-            if (this.dataSet.RowsKickedTypedH.Count == 0)
+            if (sameFile && this.dataSet.RowsKickedTypedH.Count == 0)
                 this.dataSetTemplate.RowsKickedTypedH.Clear();
             Util.log("SF.BOK/24");
             this.DialogResult = DialogResult.OK;

@@ -59,7 +59,7 @@ namespace EasyLearn
 
             if (solver.BestGrid != null) {
                 grid = solver.BestGrid;
-                puzzleSolutionPanel1.GridSize = (int)sizeUpDown.Value;
+                puzzleSolutionPanel1.GridSize = grid.Size;
                 puzzleSolutionPanel1.init();
                 foreach (Step step in solver.BestGrid.Steps) {
                     puzzleSolutionPanel1.addItem(step.Word.Translation.Data[cluesComboBox.SelectedIndex], step.Word.Text,
@@ -91,6 +91,7 @@ namespace EasyLearn
         void Button2Click(object sender, EventArgs e) {
             PrintPreviewForm preview = new PrintPreviewForm(printDocument1);
             preview.ShowDialog();
+            preview.Dispose();
         }
         
         void PrintDocument1PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e) {
@@ -129,16 +130,18 @@ namespace EasyLearn
             }
             int lastSymbol = 0;
             int width = 50;
+            StringFormat format = new StringFormat();
             // Widens the list column by 10 from 50 until every character fits within the grid's
             // height. The returned width is 10 past the first fitting one: if text first fits at
             // 70, it returns 80. With empty text it returns 50.
             while (lastSymbol < text.Length) {
                 int lastRowLen;
-                g.MeasureString(text, font, new SizeF(width, leftSize.Y), new StringFormat(), out lastSymbol, out lastRowLen);
+                g.MeasureString(text, font, new SizeF(width, leftSize.Y), format, out lastSymbol, out lastRowLen);
                 width = width + 10;
             }
+            format.Dispose();
             if (!tryOnly)
-                g.DrawString(text, font, new SolidBrush(Color.Black), new Rectangle(x, y, width, height));
+                g.DrawString(text, font, Brushes.Black, new Rectangle(x, y, width, height));
             return width;
         }
         

@@ -59,7 +59,7 @@ namespace EasyLearn
             if (solver.BestGrid != null)
             {
                 this.grid = solver.BestGrid;
-                this.puzzleSolutionPanel1.GridSize = (int)this.sizeUpDown.Value;
+                this.puzzleSolutionPanel1.GridSize = this.grid.Size;
                 this.puzzleSolutionPanel1.init();
                 foreach (Step step in solver.BestGrid.Steps)
                 {
@@ -97,6 +97,7 @@ namespace EasyLearn
         {
             PrintPreviewForm ppf = new PrintPreview.PrintPreviewForm(printDocument1);
             ppf.ShowDialog();
+            ppf.Dispose();
         }
 
         private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
@@ -137,17 +138,19 @@ namespace EasyLearn
             }
             int pos=0;
             int widthUsed = 50;
+            StringFormat format = new StringFormat();
             // The box widens in steps of 10 from 50 until MeasureString fits every character
             // within the grid's height. An empty list skips this and returns 50.
             while (pos < allWords.Length)
             {
                 int len;
-                g.MeasureString(allWords, font, new SizeF(widthUsed, leftSize.Y), new StringFormat(),
+                g.MeasureString(allWords, font, new SizeF(widthUsed, leftSize.Y), format,
                     out pos, out len);
                 widthUsed += 10;
              }
+            format.Dispose();
             if (!tryOnly)
-            g.DrawString(allWords, font, new SolidBrush(Color.Black), new Rectangle(x, y, widthUsed, leftSize.Y));
+            g.DrawString(allWords, font, Brushes.Black, new Rectangle(x, y, widthUsed, leftSize.Y));
             return widthUsed;
         }
 

@@ -187,7 +187,8 @@ document.write('</td></tr>');document.write('<tr><td class=""help"" colspan=""2"
 		/// chosen. The first click stores the start cell. The second click compares the letters
 		/// from start to end with wordsGrid, then deselects the clue and clears the highlight
 		/// whether or not they matched. startRow and startCol are reset last because setClueGuessed
-		/// still reads them. The step per cell is round(delta/len): from (0,0) to (2,5), len is 6,
+		/// still reads them. The step per cell is round(|delta|/len) with the sign of delta, alike in
+		/// both senses: from (0,0) to (2,5), len is 6,
 		/// rowAdd = round(2/6) = 0 and colAdd = round(5/6) = 1, so an off-line selection reads a
 		/// horizontal run, and a word is read right to left when its last letter lies left of its
 		/// first. Cells marked in gridGuessed keep that class on every
@@ -270,7 +271,7 @@ function directionAdd(x1, x2, len) {
     if (x1 == x2)
         return 0;
     else
-        return Math.round((x2 - x1) / len);
+        return (x2 > x1 ? 1 : -1) * Math.round(Math.abs(x2 - x1) / len);
 }
 
 function getSelectedText(row, col) {
@@ -497,7 +498,7 @@ function directionAdd(x1, x2, len) {
     if (x1 == x2)
         return 0;
     else
-        return Math.round((x2 - x1) / len);
+        return (x2 > x1 ? 1 : -1) * Math.round(Math.abs(x2 - x1) / len);
 }
 
 function getSelectedText(row, col) {
@@ -523,8 +524,8 @@ function getSelectedText(row, col) {
     }
 }
 function setGridsColor(row1,col1,row2,col2,className) {
-    if (col < startCol)
-       col = startCol;
+    if (col2 < col1)
+       col2 = col1;
     var len = Math.max(Math.abs(row2 - row1), Math.abs(col2 - col1)) + 1;
     var rowAdd = directionAdd(row1, row2, len);
     var colAdd = directionAdd(col1, col2, len);

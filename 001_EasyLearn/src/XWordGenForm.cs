@@ -39,7 +39,7 @@ namespace EasyLearn
             this.solver = null;
             if (solver.BestGrid != null)
             {
-                crosswordSolutionPanel1.GridSize = (int)sizeUpDown.Value;
+                crosswordSolutionPanel1.GridSize = solver.BestGrid.Size;
                 crosswordSolutionPanel1.init();
                 foreach (Step step in solver.BestGrid.Steps)
                 {

@@ -70,7 +70,7 @@ namespace PuzzlePanel
         protected override void OnPaint(PaintEventArgs pe) {
             base.OnPaint(pe);
             // The background goes first; every later layer draws over it.
-            pe.Graphics.FillRectangle(new SolidBrush(Color.White), ClientRectangle);
+            pe.Graphics.FillRectangle(Brushes.White, ClientRectangle);
             // drawGrid starts at the clip's corner, so a partial repaint must not move the grid.
             pe.Graphics.SetClip(ClientRectangle);
             drawGrid(pe.Graphics);
@@ -78,14 +78,15 @@ namespace PuzzlePanel
 
         /// <summary>
         /// Scales the control font so the height of "W" fills 80% of a cell. Example: cell height
-        /// 20 and a 8.25 font measuring 13 tall give 8.25*20/13*0.8 ≈ 10.2, truncated to 10.
+        /// 20 and a 8.25 font measuring 13 tall give 8.25*20/13*0.8 ≈ 10.2, truncated to 10. A
+        /// tiny cell gets 1, as new Font rejects 0.
         /// </summary>
         public Font getFont(Graphics g) {
  	   Font f = Font;
 
             double cellSize = (ClientRectangle.Height - 1.0) / gridSize;
             SizeF size = g.MeasureString("W", f);
-            Font ret = new Font(f.FontFamily, (int) (f.Size * cellSize / size.Height * 0.8));
+            Font ret = new Font(f.FontFamily, Math.Max(1, (int) (f.Size * cellSize / size.Height * 0.8)));
             return ret;
         }
 
@@ -114,7 +115,7 @@ namespace PuzzlePanel
                       // fills overlap instead of leaving rounding gaps.
                       Rectangle rect = new Rectangle((int) (i*cellWidth + clip.X)+1, (int) (j*cellHeight +clip.Y)+1,
                          (int) cellWidth+1, (int) cellHeight+1);
-                      g.FillRectangle(new SolidBrush(Color.Gray), rect);
+                      g.FillRectangle(Brushes.Gray, rect);
 		   }
 		}
 	    }
@@ -130,7 +131,7 @@ namespace PuzzlePanel
               foreach (char c in text) {
                 Rectangle rect = new Rectangle((int) ((editedItem.Col + k*colS)*cellWidth + clip.X)+1, (int) ((editedItem.Row + k*rowS)*cellHeight +clip.Y)+1,
                 (int) cellWidth+1, (int) cellHeight+1);
-                g.FillRectangle(new SolidBrush(Color.Blue), rect);
+                g.FillRectangle(Brushes.Blue, rect);
                 k++;
 	      }	
             }
@@ -147,10 +148,10 @@ namespace PuzzlePanel
               foreach (char c in text) {
                 Rectangle rect = new Rectangle((int) ((item.Col + k*colS)*cellWidth + clip.X)+1, (int) ((item.Row + k*rowS)*cellHeight +clip.Y)+1,
                 (int) cellWidth+1, (int) cellHeight+1);
-                g.FillRectangle(new SolidBrush(Color.Yellow), rect);
+                g.FillRectangle(Brushes.Yellow, rect);
                 // Each letter is centred horizontally by its own measured width.
                 int w = (int) g.MeasureString(""+c, font).Width;
-                g.DrawString(""+c, font, new SolidBrush(Color.Black),
+                g.DrawString(""+c, font, Brushes.Black,
                 (int) ((item.Col + k*colS)*cellWidth + (cellWidth-w)/2 + clip.X + 1),
                 (int) ((item.Row + k*rowS)*cellHeight +clip.Y + (cellHeight-size.Height)/2 + 1)
               );
@@ -160,9 +161,9 @@ namespace PuzzlePanel
 
             // gridSize + 1 lines per axis also draw the outer border.
             for (int i=0; i<=gridSize; i++) {
-              g.DrawLine(new Pen(Color.Black), (int) (i*cellWidth + clip.X)+1, clip.Y+1, 
+              g.DrawLine(Pens.Black, (int) (i*cellWidth + clip.X)+1, clip.Y+1, 
                  (int) (i*cellWidth + clip.X)+1, clip.Y + ClientRectangle.Height + 1);
-              g.DrawLine(new Pen(Color.Black), clip.X+1, (int) (i*cellHeight +clip.Y)+1,
+              g.DrawLine(Pens.Black, clip.X+1, (int) (i*cellHeight +clip.Y)+1,
                  clip.X + ClientRectangle.Width + 1, (int) (i*cellHeight +clip.Y)+1);
             }
 
@@ -175,7 +176,7 @@ namespace PuzzlePanel
                 int nx;
                 if (item.Direction == CrosswordSolutionPanel.DIRECTION_RIGHT) nx = (int) (1 + item.Col*cellWidth + clip.X + 1); 
                     else nx = (int) (cellWidth - s.Width + item.Col*cellWidth + clip.X + 1);
-                g.DrawString(item.Num + "", smallFont, new SolidBrush(Color.Black), nx, (int) (1 + item.Row*cellHeight +clip.Y + 1));
+                g.DrawString(item.Num + "", smallFont, Brushes.Black, nx, (int) (1 + item.Row*cellHeight +clip.Y + 1));
 	        // A solved word shows its letters. Otherwise answers appear only through the hint.
 	        if (item.Guessed) {
                   int colS=0, rowS=0;
@@ -187,7 +188,7 @@ namespace PuzzlePanel
                     Rectangle rect = new Rectangle((int) ((item.Col + k*colS)*cellWidth + clip.X)+1, (int) ((item.Row + k*rowS)*cellHeight +clip.Y)+1,
                     (int) cellWidth+1, (int) cellHeight+1);
                     int w = (int) g.MeasureString(""+c, font).Width;
-                    g.DrawString(""+c, font, new SolidBrush(Color.Black),
+                    g.DrawString(""+c, font, Brushes.Black,
                     (int) ((item.Col + k*colS)*cellWidth + (cellWidth-w)/2 + clip.X + 1),
                     (int) ((item.Row + k*rowS)*cellHeight +clip.Y + (cellHeight-size.Height)/2 + 1)
                   );
@@ -202,7 +203,7 @@ namespace PuzzlePanel
                 int nx;
                 if (item.Direction == CrosswordSolutionPanel.DIRECTION_RIGHT) nx = (int) (1 + item.Col*cellWidth + clip.X + 1); 
                     else nx = (int) (cellWidth - s.Width + item.Col*cellWidth + clip.X + 1);
-                g.DrawString(item.Num + "", smallFont, new SolidBrush(Color.Black), nx, (int) (1 + item.Row*cellHeight +clip.Y + 1));
+                g.DrawString(item.Num + "", smallFont, Brushes.Black, nx, (int) (1 + item.Row*cellHeight +clip.Y + 1));
 	        if (item.Guessed) {
                   int colS=0, rowS=0;
                   if (item.Direction == CrosswordSolutionPanel.DIRECTION_RIGHT) colS=1;
@@ -213,7 +214,7 @@ namespace PuzzlePanel
                     Rectangle rect = new Rectangle((int) ((item.Col + k*colS)*cellWidth + clip.X)+1, (int) ((item.Row + k*rowS)*cellHeight +clip.Y)+1,
                     (int) cellWidth+1, (int) cellHeight+1);
                     int w = (int) g.MeasureString(""+c, font).Width;
-                    g.DrawString(""+c, font, new SolidBrush(Color.Black),
+                    g.DrawString(""+c, font, Brushes.Black,
                     (int) ((item.Col + k*colS)*cellWidth + (cellWidth-w)/2 + clip.X + 1),
                     (int) ((item.Row + k*rowS)*cellHeight +clip.Y + (cellHeight-size.Height)/2 + 1)
                   );
@@ -221,6 +222,8 @@ namespace PuzzlePanel
 	        }	
 	    }
 	}
+            font.Dispose();
+            smallFont.Dispose();
         }
 
         /// <summary>

@@ -245,6 +245,8 @@ namespace PuzzlePanel
               // then row, continuing the count. Example: 3 across words get 1 to 3 and the first
               // down word gets 4. A cell starting both kinds gets two numbers.
               int j=0;
+              clueListView1.Items.Clear();
+              clueListView2.Items.Clear();
               items1.Sort( delegate(Item i1, Item i2) { 
  		return ((i1.Row == i2.Row)?(i1.Col.CompareTo(i2.Col)):(i1.Row.CompareTo(i2.Row)));
                } );

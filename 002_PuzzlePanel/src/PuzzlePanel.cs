@@ -23,7 +23,7 @@ namespace PuzzlePanel
         {
             base.OnPaint(pe);
 
-            pe.Graphics.FillRectangle(new SolidBrush(Color.White), ClientRectangle);
+            pe.Graphics.FillRectangle(Brushes.White, ClientRectangle);
             // drawGrid starts at the clip's corner, so a partial repaint must not move the grid.
             pe.Graphics.SetClip(ClientRectangle);
             drawGrid(pe.Graphics);
@@ -37,9 +37,9 @@ namespace PuzzlePanel
             SizeF size1 = g.MeasureString("W", f);
             
             // Sizes the font so a "W" fills about 80% of a cell: an 8.25pt font measuring 13px in
-            // a 20px cell gives 8.25*20/13*0.8 ≈ 10.15, truncated to 10pt. A result of 0 is
-            // rejected by new Font.
-            return new Font(f.FontFamily,(float) ((int) ((f.Size * scalefactor) / size1.Height * 0.80))); //scale font back to original
+            // a 20px cell gives 8.25*20/13*0.8 ≈ 10.15, truncated to 10pt. new Font rejects 0, so a
+            // tiny cell gets 1pt.
+            return new Font(f.FontFamily,(float) Math.Max(1, (int) ((f.Size * scalefactor) / size1.Height * 0.80))); //scale font back to original
         }
         public void drawGrid(Graphics g)
         {
@@ -71,7 +71,7 @@ namespace PuzzlePanel
 				{
 					// Cells start 1px in and are 1px oversized to meet grid lines drawn at i*w+1.
 					Rectangle rect = new Rectangle((int) ((item.Col + j * xestep)*w + crboundingbox.X) + 1, (int) ((item.Row + j * yestep)*h + crboundingbox.Y) + 1, (int) (w) + 1, (int) (h) + 1);
-					g.FillRectangle(new SolidBrush(Color.Yellow),rect);
+					g.FillRectangle(Brushes.Yellow,rect);
 					j += 1;
 				}
 			}
@@ -89,7 +89,7 @@ namespace PuzzlePanel
                  for (int j = 0; j < denom; j++)
                  {
                      Rectangle rect = new Rectangle((int) ((dragStart[0] + j * xestep) * w + crboundingbox.X) + 1, (int) ((dragStart[1] +j *yestep) * h + crboundingbox.Y) + 1, (int) (w) + 1, (int) (h) + 1);
-				     g.FillRectangle(new SolidBrush(Color.Blue), rect);
+				     g.FillRectangle(Brushes.Blue, rect);
                  }
             }
 
@@ -100,8 +100,8 @@ namespace PuzzlePanel
             // gridSize+1 lines, so the last column and row get a closing edge.
             for (int i = 0; i <= gridSize; i++)
 			{
-                g.DrawLine(new Pen(Color.Black), (int) (i * w + crboundingbox.X) + 1, crboundingbox.Y + 1, (int)(i * w + crboundingbox.X)+1,  crboundingbox.Y + ClientRectangle.Height + 1);
-                g.DrawLine(new Pen(Color.Black), crboundingbox.X + 1, (int)(i * h + crboundingbox.Y) + 1, crboundingbox.X + ClientRectangle.Width + 1, (int)(i * h + crboundingbox.Y) + 1);
+                g.DrawLine(Pens.Black, (int) (i * w + crboundingbox.X) + 1, crboundingbox.Y + 1, (int)(i * w + crboundingbox.X)+1,  crboundingbox.Y + ClientRectangle.Height + 1);
+                g.DrawLine(Pens.Black, crboundingbox.X + 1, (int)(i * h + crboundingbox.Y) + 1, crboundingbox.X + ClientRectangle.Width + 1, (int)(i * h + crboundingbox.Y) + 1);
 			}
 
 			int xtemp;
@@ -122,9 +122,9 @@ namespace PuzzlePanel
                              yestep = 1;
                          else if (item.Direction == PuzzleSolutionPanel.DIRECTION_UP || item.Direction == PuzzleSolutionPanel.DIRECTION_UP_RIGHT || item.Direction == PuzzleSolutionPanel.DIRECTION_UP_LEFT)
                              yestep = -1;
-                        g.DrawLine(new Pen(Color.Red, 1), new Point ((int) ((item.Col + .5) * w + crboundingbox.X), (int) ((item.Row + .5) * h + crboundingbox.Y)), new Point ((int) ((item.Col + .5+(item.PuzzleText.Length-1)*xestep) * w + crboundingbox.X), (int) ((item.Row + .5+(item.PuzzleText.Length-1)*yestep) * h + crboundingbox.Y)));
-                        g.FillEllipse(new SolidBrush(Color.Red), (int)((item.Col+.5) * w) - 4 + crboundingbox.X, (int)((item.Row+.5) * h) - 4 + crboundingbox.Y, 8, 8);
-                        g.FillEllipse(new SolidBrush(Color.Red), (int)((item.Col + .5+(item.PuzzleText.Length-1)*xestep) * w) - 4 + crboundingbox.X, (int)((item.Row + .5 + (item.PuzzleText.Length-1)*yestep) * h) - 4 + crboundingbox.Y, 8, 8);
+                        g.DrawLine(Pens.Red, new Point ((int) ((item.Col + .5) * w + crboundingbox.X), (int) ((item.Row + .5) * h + crboundingbox.Y)), new Point ((int) ((item.Col + .5+(item.PuzzleText.Length-1)*xestep) * w + crboundingbox.X), (int) ((item.Row + .5+(item.PuzzleText.Length-1)*yestep) * h + crboundingbox.Y)));
+                        g.FillEllipse(Brushes.Red, (int)((item.Col+.5) * w) - 4 + crboundingbox.X, (int)((item.Row+.5) * h) - 4 + crboundingbox.Y, 8, 8);
+                        g.FillEllipse(Brushes.Red, (int)((item.Col + .5+(item.PuzzleText.Length-1)*xestep) * w) - 4 + crboundingbox.X, (int)((item.Row + .5 + (item.PuzzleText.Length-1)*yestep) * h) - 4 + crboundingbox.Y, 8, 8);
 					}
 				}
 			}
@@ -140,12 +140,13 @@ namespace PuzzlePanel
                         // Centred horizontally by the letter's own width and vertically by the
                         // height of "W", so all rows share one baseline.
                         xtemp = (int)g.MeasureString(solutionPanel.Grid[i][j] + "", f).Width;
-                        g.DrawString(solutionPanel.Grid[i][j] + "", f, new SolidBrush(Color.Black),
+                        g.DrawString(solutionPanel.Grid[i][j] + "", f, Brushes.Black,
                             (int)(i * w + (w - xtemp) / 2) + crboundingbox.X,
                             (int)(j * h + (h - size1.Height) / 2 + crboundingbox.Y));
                     }
                 }
             }
+            f.Dispose();
         }
 
         private void PuzzlePanel_Resize(object sender, EventArgs e)
@@ -195,6 +196,10 @@ namespace PuzzlePanel
                 int denom = Math.Max(Math.Abs(dragEnd[0]-dragStart[0])+1,Math.Abs(dragEnd[1]-dragStart[1])+1);
                  int xestep = (int) (Math.Sign(dragEnd[0]-dragStart[0]) * Math.Round(1.0 * (Math.Abs(dragEnd[0]-dragStart[0])+1) / denom));
                  int yestep = (int) (Math.Sign(dragEnd[1]-dragStart[1]) * Math.Round(1.0 * (Math.Abs(dragEnd[1]-dragStart[1])+1) / denom));
+                 // A line snapped to a diagonal ends at the grid's edge.
+                 while (Math.Min(dragStart[0]+(denom-1)*xestep, dragStart[1]+(denom-1)*yestep) < 0 ||
+                        Math.Max(dragStart[0]+(denom-1)*xestep, dragStart[1]+(denom-1)*yestep) >= gridSize)
+                     denom--;
                  // Snaps the stored end onto the chosen line, so MouseUp reads exactly denom cells
                  // along it.
                  dragEnd = new int[2] { dragStart[0]+(denom-1)*xestep , dragStart[1]+(denom-1)*yestep};
@@ -209,7 +214,7 @@ namespace PuzzlePanel
                  int yestep = (int) (Math.Sign(dragEnd[1]-dragStart[1]) * Math.Round(1.0 * (Math.Abs(dragEnd[1]-dragStart[1])+1) / denom));
             //compare dragged letters with the selected clue
             String text = "";
-            for (int j = 0; j < denom; j++)
+            for (int j = 0; solutionPanel != null && j < denom; j++)
             {
                 // Letters are read from dragStart outward, so a word matches only when dragged
                 // from its first letter in its own direction.
@@ -217,7 +222,7 @@ namespace PuzzlePanel
             }
                 
             // Only the selected clue is checked, and the match must be exact and case-sensitive.
-            if (solutionPanel.StepSelected() != null &&
+            if (solutionPanel != null && solutionPanel.StepSelected() != null &&
                 ((Item) solutionPanel.StepSelected()).PuzzleText.Equals(text))
                 ((Item)solutionPanel.StepSelected()).Guessed = true;
 

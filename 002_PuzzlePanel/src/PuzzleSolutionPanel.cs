@@ -99,6 +99,7 @@ namespace PuzzlePanel
             
             if (items != null)
             {
+                clueListView.Items.Clear();
                 //add new content
                 foreach (Item item in items.Values)
                 {

@@ -79,6 +79,15 @@ namespace EasyLearn.Tests
             Assert.Same(row, dataSet.LastTranslation);
             dataSet.nextFortune(false);
             Assert.Equal(1, dataSet.FortuneIndDisplayed);
+
+            // "!&" underlines the next letter; a '!' before any other letter is plain text.
+            Translation marked = new Translation("x", row.Lesson, new[] { "w!ow", "!&nein", "so!" });
+            dataSet.RowsH = new Dictionary<string, Translation> { { marked.Id, marked } };
+            dataSet.ColumnsOrder = new[] { 0, 1, 2 };
+            dataSet.LastTranslation = null;
+            Assert.Contains("\\b w!ow\\b0", dataSet.nextFortune(false));
+            Assert.Contains("\\b \\ul n\\ulnone ein\\b0", dataSet.nextFortune(false));
+            Assert.Contains("\\b so!\\b0", dataSet.nextFortune(false));
         }
 
         [Fact]

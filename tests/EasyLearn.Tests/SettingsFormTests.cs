@@ -2,6 +2,7 @@ using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 namespace EasyLearn.Tests
@@ -50,6 +51,7 @@ namespace EasyLearn.Tests
             control<ComboBox>("cmbColumnTyped1").SelectedIndex = 2;
             control<ComboBox>("cmbColumnTyped2").SelectedIndex = 0;
             control<ComboBox>("cmbPromptTyped").SelectedIndex = DataSet.PROMPT_BOTH;
+            control<CheckBox>("runOnStartupCheckBox").Checked = true;
             click("buttonOK_Click");
 
             Assert.Equal(DialogResult.OK, form.DialogResult);
@@ -63,6 +65,10 @@ namespace EasyLearn.Tests
             Assert.Equal(0, dataSet.ColumnTyped2);
             Assert.Equal(DataSet.PROMPT_BOTH, dataSet.PromptTyped);
             Assert.Equal("Demo.eln", settings.FileName);
+            // The start-up entry names the program itself, wherever it was started from.
+            RegistryKey run = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+            Assert.Equal(Application.ExecutablePath, run.GetValue("EasyLearnPC"));
+            run.DeleteValue("EasyLearnPC");
         }
 
         [Fact]
@@ -83,6 +89,8 @@ namespace EasyLearn.Tests
         [Fact]
         public void SwitchingTheFileShowsItAndOkNamesItWithoutTouchingTheOldFilesSettings()
         {
+            dataSet.RowsKickedH["1"] = System.DateTime.Today;
+            form.DataSet = dataSet;
             control<ComboBox>("fileComboBox").SelectedItem = "Second.eln";
             Assert.Equal("Second", control<TextBox>("nameTextBox").Text);
             Assert.Equal("3", control<TextBox>("rowsCntTextBox").Text);
@@ -93,6 +101,7 @@ namespace EasyLearn.Tests
             Assert.Equal("Second.eln", settings.FileName);
             Assert.Equal(new[] { "Animals", "Food", "Home" }, settings.Lessons);
             Assert.Equal(new[] { 0, 1, 2 }, dataSet.ColumnsOrder);
+            Assert.True(dataSet.RowsKickedH.ContainsKey("1"));
         }
 
         [Fact]
@@ -110,6 +119,12 @@ namespace EasyLearn.Tests
             click("buttonOK_Click");
 
             Assert.Equal(new[] { 2, 1, 0 }, dataSet.ColumnsOrder);
+
+            // A list shorter than the columns still writes back the columns it shows.
+            dataSet.ColumnsOrder = new[] { 2, 0 };
+            form.DataSet = dataSet;
+            click("buttonOK_Click");
+            Assert.Equal(new[] { 2, 0, 1 }, dataSet.ColumnsOrder);
         }
     }
 }

@@ -36,6 +36,8 @@ namespace EasyLearn.Tests
             ((NumericUpDown)field(form, "sizeUpDown")).Value = 12;
             form.Show();
             call(form, generateHandler, null, EventArgs.Empty);
+            // A size changed during the search is for the next one.
+            ((NumericUpDown)field(form, "sizeUpDown")).Value = 8;
             DateTime end = DateTime.Now.AddSeconds(30);
             while (field(form, "solver") != null && DateTime.Now < end)
                 Application.DoEvents();
@@ -70,6 +72,20 @@ namespace EasyLearn.Tests
             context.MainForm.Dispose();
         }
 
+        [Fact]
+        public void SolverRanksWordsByScoreAndGridsByLettersFirst()
+        {
+            TestFolders.Reset();
+            ELApplicationContext context = new ELApplicationContext();
+            GameSolver solver = new WoardSearchSolver4(null, ELApplicationContext.DataSet, 1, 12, 0);
+            solver.solve(0);
+            int[] scores = solver.WordsByScore.Select(w => w.Score).ToArray();
+            Assert.Equal(scores.OrderBy(s => s), scores);
+            Assert.Equal(Enumerable.Range(0, scores.Length), solver.WordsByScore.Select(w => w.ScoreInd));
+            Assert.True(new Grid(12) { Letters = 22 }.Score() > new Grid(12) { Letters = 21, Connections = 20 }.Score());
+            context.MainForm.Dispose();
+        }
+
         private static PuzzleSolutionPanel star()
         {
             PuzzleSolutionPanel panel = new PuzzleSolutionPanel();
@@ -95,6 +111,10 @@ namespace EasyLearn.Tests
             Assert.Equal('n', grid[0][6]);
             Assert.Equal('p', grid[0][0]);
             Assert.Equal(8, panel.getList().Items.Count);
+            // A word added later rebuilds the grid and the list, listing every clue once.
+            panel.addItem("clue 8", "ox", 0, 1, PuzzleSolutionPanel.DIRECTION_RIGHT);
+            Assert.Equal('x', panel.Grid[2][0]);
+            Assert.Equal(9, panel.getList().Items.Count);
         }
 
         private static void drag(PuzzlePanel.PuzzlePanel grid, int col1, int row1, int col2, int row2)
@@ -129,6 +149,17 @@ namespace EasyLearn.Tests
             Assert.False(upLeft.Guessed);
             drag(panel.getPuzzlePanel(), 3, 3, 0, 0);
             Assert.True(upLeft.Guessed);
+
+            // Snapped to a diagonal, a drag towards the edge stops at the edge.
+            panel.init();
+            panel.addItem("clue", "mole", 3, 0, PuzzleSolutionPanel.DIRECTION_DOWN_RIGHT);
+            Item mole = panel.Items["clue"];
+            Assert.Equal('m', panel.Grid[0][3]);
+            mole.Selected = true;
+            drag(panel.getPuzzlePanel(), 0, 3, 4, 5);
+            Assert.True(mole.Guessed);
+            // A panel of its own, with no solution panel, takes a drag too.
+            drag(new PuzzlePanel.PuzzlePanel(), 0, 0, 1, 1);
             form.Dispose();
         }
         private static void answerDialogs(Form form, string title, string path)

@@ -499,7 +499,7 @@ namespace EasyLearn.Game
 			}
 
 			this.wordsByScore = new List<Word>(this.words);
-			this.wordsByScore.Sort(CompareWords);
+			this.wordsByScore.Sort(CompareWordsByScore);
 			// ScoreInd records each word's place in WordsByScore after sorting.
 			for (int i = 0; i < this.wordsByScore.Count; i++)
 			{

@@ -98,11 +98,11 @@ namespace EasyLearn.Game
         }
         /// <summary>
         /// Letters outweigh connections, which outweigh words. For example, 3 letters, 2
-        /// connections and 5 words score 300020005. Past 21 letters the int result overflows.
+        /// connections and 5 words score 300020005.
         /// </summary>
-        public int Score()
+        public long Score()
         {
-            return (letters * 100000000) + (connections * 10000) + (words);
+            return (letters * 100000000L) + (connections * 10000) + (words);
         }
     }
 }
